@@ -1,0 +1,8 @@
+public enum Product
+{
+    WWII
+    , Prison
+    , SWAT
+    , Zombies
+    , Ads
+}
