@@ -28,7 +28,7 @@ public class AnaliticsService : MonoBehaviour
     {
         Debug.Log("Analitics: Cash Purchasing");
 
-        string customEvent = "Round_Results";
+        string customEvent = "Cash_Purchasing";
 
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("character", character);
@@ -40,7 +40,7 @@ public class AnaliticsService : MonoBehaviour
     {
         Debug.Log("Analitics: Coins Purchasing");
 
-        string customEvent = "Round_Results";
+        string customEvent = "Coins_Purchasing";
 
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("character", character);

@@ -19,6 +19,7 @@ public class BouncingValue
     public BouncingValue(int _value, int _low, int _high, int _direction = 1, int _wait = 0, int _step = 1)
     {
         Value = _value;
+        highThreshold = _high;
         LowThreshold = _low;
         HighThreshold = _high;
         Step = _step;

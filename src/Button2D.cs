@@ -87,6 +87,9 @@ public class Button2D : MonoBehaviour
                 case ButtonEvent.Weapon:
                     Collector.StoreComponent.Open_Weapon_Store();
                 break;
+                case ButtonEvent.FlippyHillsPage:
+                    GoFlippyPage();
+                break;
 			}
 	}
     

@@ -6,11 +6,12 @@ public class CloudService : MonoBehaviour {
     private INTERFACE_Cloud Cloud;
 	void Start () {
         Collector.CloudComponent = this;
-       
+        Cloud = new Cloud_IOS();
 	}
 
     public void Initialize()
     {
+        Cloud.Initialize();
     }
 
     public bool IsInitialized
@@ -125,7 +126,7 @@ public class CloudService : MonoBehaviour {
         if (value > Collector.GameComponent.gameData.coins)
         {
             Collector.GameComponent.gameData.coins = value;
-            if (Collector.GameComponent.gameState == GameState.MenuLevel)
+            if (Collector.GameComponent.gameState == GameState.Store)
             {
 
                 Collector.GameComponent.GameData_RefreshCoins();

@@ -664,12 +664,14 @@ public class Game : MonoBehaviour
 	private void ScreenStore()
 	{
 		Store.SetActive(true);
+		gameState = GameState.Store;
 		StoreComponent.Init();
 	}
 
 	private void ScreenGameplay()
 	{
 		Gameplay.SetActive(true);
+		gameState = GameState.Gameplay;
 	}
 
 	private void ScreenStoreHide()

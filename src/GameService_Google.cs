@@ -77,7 +77,7 @@ public class GameService_Google : INTERFACE_GameService
 
     public void Achievement_Rank(int world_id, int level)
     {
-
+        GooglePlayManager.Instance.UnlockAchievement(matrixOfRankAchievements[world_id, level]);
     }
 
     /// <summary>
@@ -113,6 +113,7 @@ public class GameService_Google : INTERFACE_GameService
             Debug.Log("************************************ Connected! ************************************");
         } else {
             Debug.Log("***************Conection failed with code: "+ result.code.ToString());
+            Collector.GameServiceComponent.Callback_Logging_Failed();
         }
     }
 
