@@ -52,9 +52,10 @@ namespace SA.IOSNative.iCloud
             get { return instance ?? (instance = new iCloudManager()); }
         }
 
+        private readonly Dictionary<string, float> values = Read();
+
         public void setFloat(string key, float val)
         {
-            Dictionary<string, float> values = Read();
             values[key] = val;
             Directory.CreateDirectory(Path.GetDirectoryName(storePath));
             File.WriteAllLines(storePath, values.Select(v => v.Key + "=" + v.Value.ToString(CultureInfo.InvariantCulture)));
@@ -65,7 +66,7 @@ namespace SA.IOSNative.iCloud
             EngineLoop.Later(() =>
             {
                 float value;
-                iCloudData data = new iCloudData(key, Read().TryGetValue(key, out value) ? value : (float?)null);
+                iCloudData data = new iCloudData(key, values.TryGetValue(key, out value) ? value : (float?)null);
                 if (OnCloudDataReceivedAction != null) OnCloudDataReceivedAction(data);
             });
         }
