@@ -33,7 +33,6 @@ namespace SA.IOSNative.iCloud
         public static bool isAvailable = true;
 
         private static iCloudManager instance;
-        private static Action<Result> initHandlers;
 
         public static event Action<iCloudData> OnCloudDataReceivedAction;
 
@@ -41,10 +40,10 @@ namespace SA.IOSNative.iCloud
         {
             add
             {
-                initHandlers += value;
                 EngineLoop.Later(() => value(isAvailable ? new Result() : new Result(new Error(1, "iCloud is not available"))));
             }
-            remove { initHandlers -= value; }
+            // Each subscriber is answered once, on the frame after it subscribes: nothing to keep.
+            remove { }
         }
 
         public static iCloudManager Instance
@@ -82,7 +81,6 @@ namespace SA.IOSNative.iCloud
         {
             instance = null;
             isAvailable = true;
-            initHandlers = null;
             OnCloudDataReceivedAction = null;
         }
     }
