@@ -84,6 +84,7 @@ public class Billing_Android : INTERFACE_Billing
 
     public void Message_Purchasing_Failed(string title, string message)
     {
+        AndroidMessage.Create(title, message);
     }
 
     #region Purchasing
@@ -183,7 +184,7 @@ public class Billing_Android : INTERFACE_Billing
         }
         else
         {
-            AndroidMessage.Create("Product Purchase Failed", result.response.ToString() + " " + result.message);
+            Collector.BillingComponent.On_Purchasing_Failed("Product Purchase Failed", result.response.ToString() + " " + result.message);
         }
 
         UnityEngine.Debug.Log("Purchased Responce: " + result.response.ToString() + " " + result.message);

@@ -26,8 +26,9 @@ public class BillingTests
         string output = TestScene.Output(() => scene.Tap("CashBuy"));
         Assert.Contains("[dialog] Product Purchase Failed", output);
         Assert.True(scene.heroes[3].isLocked);
-        Assert.Equal("Cash_Purchasing", Analytics.events.Last().Key);
-        Assert.Equal("SWAT", Analytics.events.Last().Value["character"]);
+        Assert.False(scene.billing.GetComponent<UIProcess>().processingScreen.activeSelf);
+        Assert.Equal(new[] { "Cash_Purchasing", "Transaction_Failed" }, Analytics.events.Skip(Analytics.events.Count - 2).Select(e => e.Key));
+        Assert.Equal("SWAT", Analytics.events[Analytics.events.Count - 2].Value["character"]);
 
         scene.Tap("Bridge");
         scene.Tap("Play");
