@@ -29,7 +29,7 @@ namespace SA.IOSNative.iCloud
 
     public class iCloudManager
     {
-        public static string storePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "icloud-standin", "keyvalue.txt");
+        public static string storePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "icloud-standin", "keyvalue.txt");
         public static bool isAvailable = true;
 
         private static iCloudManager instance;
