@@ -247,11 +247,12 @@ public class Game : MonoBehaviour
         Debug.Log("highscore "+gameData.GetHighscore());
         Debug.Log("old "+gameData.hightScore);
 
-        // The string-backed score is reset to 0 whenever it is below the int field. On a fresh
-        // save newHighScore is "0" and hightScore is 10, so 0 < 10 and the score stays 0.
+        // The string-backed score is reset to 0 once, when it is below the int field. The int
+        // field is then cleared, so a score below it on a later launch is kept.
         if (gameData.GetHighscore() < gameData.hightScore)
         {
             gameData.SetHighscore(0);
+            gameData.hightScore = 0;
         }
 
         // The launch count is only incremented in memory here. It reaches disk with the next save.

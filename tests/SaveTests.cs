@@ -20,14 +20,18 @@ public class SaveTests
     }
 
     [Fact]
-    public void Launch_keeps_a_saved_high_score_only_when_it_is_not_below_the_old_one()
+    public void Launch_resets_a_high_score_below_the_old_one_once_and_then_keeps_it()
     {
         Scene scene = TestScene.Start();
         scene.game.gameData.SetHighscore(5);
         scene.game.GameData_FastSaving();
-        Assert.Equal(0, TestScene.Start(true).game.gameData.GetHighscore());
+        Assert.Equal(5, TestScene.Start(true).game.gameData.GetHighscore());
 
         scene = TestScene.Start(true);
+        scene.game.gameData.hightScore = 500;
+        scene.game.GameData_FastSaving();
+        scene = TestScene.Start(true);
+        Assert.Equal(0, scene.game.gameData.GetHighscore());
         scene.game.gameData.SetHighscore(50);
         scene.game.gameData.launches = 3;
         scene.game.GameData_FastSaving();
