@@ -45,6 +45,10 @@ public class CloudService : MonoBehaviour {
             Cloud.Save_Rank_Prison(Collector.GameComponent.gameData.ranks[2]);
             Cloud.Save_Rank_SWAT(Collector.GameComponent.gameData.ranks[3]);
             Cloud.Save_Rank_Zombies(Collector.GameComponent.gameData.ranks[4]);
+            Cloud.Save_Rank_Haloween(Collector.GameComponent.gameData.ranks[5]);
+            Cloud.Save_Rank_PPAP(Collector.GameComponent.gameData.ranks[6]);
+            Cloud.Save_Rank_Tramp(Collector.GameComponent.gameData.ranks[7]);
+            Cloud.Save_Rank_China(Collector.GameComponent.gameData.ranks[8]);
 		}
     }
 
@@ -71,6 +75,10 @@ public class CloudService : MonoBehaviour {
             Cloud.Load_Rank_Prison();
             Cloud.Load_Rank_SWAT();
             Cloud.Load_Rank_Zombies();
+            Cloud.Load_Rank_Haloween();
+            Cloud.Load_Rank_PPAP();
+            Cloud.Load_Rank_Tramp();
+            Cloud.Load_Rank_China();
         }
     }
 
@@ -206,6 +214,10 @@ public class CloudService : MonoBehaviour {
         Cloud.Save_Rank_Prison(0);
         Cloud.Save_Rank_SWAT(0);
         Cloud.Save_Rank_Zombies(0);
+        Cloud.Save_Rank_Haloween(0);
+        Cloud.Save_Rank_PPAP(0);
+        Cloud.Save_Rank_Tramp(0);
+        Cloud.Save_Rank_China(0);
 
         Cloud.Save_Unlocking_WWII(false);
         Cloud.Save_Unlocking_Prison(false);

@@ -10,6 +10,10 @@ public interface INTERFACE_Cloud
     void Save_Rank_Prison(int value);
     void Save_Rank_SWAT(int value);
     void Save_Rank_Zombies(int value);
+    void Save_Rank_Haloween(int value);
+    void Save_Rank_PPAP(int value);
+    void Save_Rank_Tramp(int value);
+    void Save_Rank_China(int value);
     void Save_Unlocking_WWII(bool isUnlocked);
     void Save_Unlocking_Prison(bool isUnlocked);
     void Save_Unlocking_SWAT(bool isUnlocked);
@@ -23,6 +27,10 @@ public interface INTERFACE_Cloud
     void Load_Rank_Prison();
     void Load_Rank_SWAT();
     void Load_Rank_Zombies();
+    void Load_Rank_Haloween();
+    void Load_Rank_PPAP();
+    void Load_Rank_Tramp();
+    void Load_Rank_China();
     void Load_Unlocking_WWII();
     void Load_Unlocking_Prison();
     void Load_Unlocking_SWAT();
