@@ -33,51 +33,51 @@ public class Cloud_IOS : INTERFACE_Cloud {
 
     public void Save_Higscore(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_highscore, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_highscore, value);
     }
 
 
     public void Save_Coins(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_coins, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_coins, value);
     }
 
     public void Save_Rank_Bridge(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_rank_bridge, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_rank_bridge, value);
     }
     public void Save_Rank_WWII(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_rank_wwii, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_rank_wwii, value);
     }
     public void Save_Rank_Prison(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_rank_prison, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_rank_prison, value);
     }
     public void Save_Rank_SWAT(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_rank_swat, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_rank_swat, value);
     }
     public void Save_Rank_Zombies(int value)
     {
-        iCloudManager.Instance.setFloat(cloudKey_rank_zombies, (float)value);
+        iCloudManager.Instance.setFloat(cloudKey_rank_zombies, value);
     }
 
 	public void Save_Rank_Haloween(int value)
 	{
-		iCloudManager.Instance.setFloat(cloudKey_rank_haloween, (float)value);
+		iCloudManager.Instance.setFloat(cloudKey_rank_haloween, value);
 	}
 	public void Save_Rank_PPAP(int value)
 	{
-		iCloudManager.Instance.setFloat(cloudKey_rank_ppap, (float)value);
+		iCloudManager.Instance.setFloat(cloudKey_rank_ppap, value);
 	}
 	public void Save_Rank_Tramp(int value)
 	{
-		iCloudManager.Instance.setFloat(cloudKey_rank_tramp, (float)value);
+		iCloudManager.Instance.setFloat(cloudKey_rank_tramp, value);
 	}
 	public void Save_Rank_China(int value)
 	{
-		iCloudManager.Instance.setFloat(cloudKey_rank_china, (float)value);
+		iCloudManager.Instance.setFloat(cloudKey_rank_china, value);
 	}
 
     public void Save_Unlocking_WWII(bool isUnlocked)
